@@ -257,9 +257,7 @@ public class Plugin : MonoBehaviour
 
     public void PreviewPos( int posx, int posy, int width, int height,int posx2)
     {
-        // The width is passed as both the width and the height, so the native preview gets a
-        // square box.
-        _AndroidpluginObj.Call("PreviewPos", posx, posy, width, width ,posx2);
+        _AndroidpluginObj.Call("PreviewPos", posx, posy, width, height ,posx2);
     }
     void Start()
     {
@@ -349,11 +347,14 @@ public class Plugin : MonoBehaviour
         googleAnalytics.StopSession();
     }
     /// <summary>
-    /// The session is stopped on both pause and resume, because pauseStatus is not checked.
+    /// The session is stopped when the app pauses, not when it resumes.
     /// </summary>
     void OnApplicationPause(bool pauseStatus)
     {
-        googleAnalytics.StopSession();
+        if (pauseStatus)
+        {
+            googleAnalytics.StopSession();
+        }
     }
     /// <summary>
     /// Stops the gesture camera thread and clears bpreview, so a later PreviewStart will start it
