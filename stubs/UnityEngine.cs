@@ -21,7 +21,7 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(original.gameObject.name + "(Clone)");
             T result = null;
-            foreach (Component part in original.gameObject.components.ToArray())
+            foreach (Component part in original.gameObject.components)
             {
                 Component clone = copy.Attach((Component)part.MemberwiseClone());
                 if (part == original)
@@ -281,9 +281,8 @@ namespace UnityEngine
 
         public static int GetInt(string key)
         {
-            int value;
             Values.TryGetValue(key, out string text);
-            int.TryParse(text, out value);
+            int.TryParse(text, out int value);
             return value;
         }
 
