@@ -68,7 +68,7 @@ namespace UnityEngine
         /// </summary>
         public static void Frame()
         {
-            foreach (MonoBehaviour behaviour in Behaviours().Where(behaviour => !behaviour.started).ToArray())
+            foreach (MonoBehaviour behaviour in Behaviours().Where(behaviour => !behaviour.started))
             {
                 behaviour.started = true;
                 Call(behaviour, "Start");
