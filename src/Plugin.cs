@@ -347,13 +347,17 @@ public class Plugin : MonoBehaviour
         googleAnalytics.StopSession();
     }
     /// <summary>
-    /// The session is stopped when the app pauses, not when it resumes.
+    /// The session is stopped when the app pauses and started again when it resumes.
     /// </summary>
     void OnApplicationPause(bool pauseStatus)
     {
         if (pauseStatus)
         {
             googleAnalytics.StopSession();
+        }
+        else
+        {
+            googleAnalytics.StartSession();
         }
     }
     /// <summary>

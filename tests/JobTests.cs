@@ -284,13 +284,13 @@ public class JobTests
         int from = Hits.Count;
         Run("PluginObj Receivenalytics click", "PluginObj Receivenalytics swipe", "PluginObj ReceivenalyticsMode 1",
             "PluginObj ReceivenalyticsMode 2", "PluginObj ReceivenalyticsMode 3", "PluginObj ReceivenalyticsMode 4",
-            "PluginObj Receivenalyticsstop", "pause", "resume");
+            "PluginObj Receivenalyticsstop", "pause", "resume", "PluginObj Receivenalytics click");
         UnityPlayer.Broadcast("OnApplicationQuit");
         Assert.Equal(new[]
         {
             "event Gesture/Event/Click 0", "event Gesture/Event/Swipe 0", "event video/mode/Normal 0",
             "event video/mode/stereo_1 0", "event video/mode/360 0", "event video/mode/stereo_2 0",
-            "session stop", "session stop", "session stop"
+            "session stop", "session stop", "session start", "event Gesture/Event/Click 0", "session stop"
         }, Hits.Skip(from));
     }
 
