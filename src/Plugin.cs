@@ -762,15 +762,6 @@ public class Plugin : MonoBehaviour
                 PreviewStart(Screen.width / 2, Screen.height, 0);
             }
 
-            int tmp, tmp2;
-            tmp = m_nScreenWidth;
-            tmp2 = m_nScreenHeight;
-            if (m_nScreenWidth < m_nScreenHeight)
-            {
-                tmp = m_nScreenHeight;
-                tmp2 = m_nScreenWidth;
-            }
-
             halfx = m_nScreenWidth / 4;
             halfy = m_nScreenHeight / 7;
 
@@ -846,9 +837,9 @@ public class Plugin : MonoBehaviour
     /// </summary>
     public void ReceviePreviewStatus(string arg)
     {
-        int tmp;
-        tmp = System.Convert.ToInt32(arg);
-        if (tmp == 0)
+        int status;
+        status = System.Convert.ToInt32(arg);
+        if (status == 0)
         {
             bpreview = false;
         }
