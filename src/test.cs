@@ -28,19 +28,19 @@ public class Test : MonoBehaviour {
 	void Start () {
         // A quarter of the screen width is the centre of each half in a side-by-side layout. For
         // example, at 1920 wide this is 480.
-        int tmp = Screen.width/4;
-        UnityEngine.Debug.Log("halg : " + tmp);
+        int halfx = Screen.width/4;
+        UnityEngine.Debug.Log("halg : " + halfx);
         // The first set of buttons goes at the centre of the right half, and the "2" set below it
         // at the left half. Each button keeps its own y.
-        m_Screenmode.GetComponent<RectTransform>().localPosition = new Vector3(tmp, m_Screenmode.GetComponent<RectTransform>().localPosition.y, 0);
-        m_Inputmode.GetComponent<RectTransform>().localPosition = new Vector3(tmp, m_Inputmode.GetComponent<RectTransform>().localPosition.y, 0);
-        m_Handmode.GetComponent<RectTransform>().localPosition = new Vector3(tmp, m_Handmode.GetComponent<RectTransform>().localPosition.y, 0);
-        m_Videolist.GetComponent<RectTransform>().localPosition = new Vector3(tmp, m_Videolist.GetComponent<RectTransform>().localPosition.y, 0);
+        m_Screenmode.GetComponent<RectTransform>().localPosition = new Vector3(halfx, m_Screenmode.GetComponent<RectTransform>().localPosition.y, 0);
+        m_Inputmode.GetComponent<RectTransform>().localPosition = new Vector3(halfx, m_Inputmode.GetComponent<RectTransform>().localPosition.y, 0);
+        m_Handmode.GetComponent<RectTransform>().localPosition = new Vector3(halfx, m_Handmode.GetComponent<RectTransform>().localPosition.y, 0);
+        m_Videolist.GetComponent<RectTransform>().localPosition = new Vector3(halfx, m_Videolist.GetComponent<RectTransform>().localPosition.y, 0);
 
-        m_Screenmode2.GetComponent<RectTransform>().localPosition = new Vector3(-tmp, m_Screenmode2.GetComponent<RectTransform>().localPosition.y, 0);
-        m_Inputmode2.GetComponent<RectTransform>().localPosition = new Vector3(-tmp, m_Inputmode2.GetComponent<RectTransform>().localPosition.y, 0);
-        m_Handmode2.GetComponent<RectTransform>().localPosition = new Vector3(-tmp, m_Handmode2.GetComponent<RectTransform>().localPosition.y, 0);
-        m_Videolist2.GetComponent<RectTransform>().localPosition = new Vector3(-tmp, m_Videolist2.GetComponent<RectTransform>().localPosition.y, 0);
+        m_Screenmode2.GetComponent<RectTransform>().localPosition = new Vector3(-halfx, m_Screenmode2.GetComponent<RectTransform>().localPosition.y, 0);
+        m_Inputmode2.GetComponent<RectTransform>().localPosition = new Vector3(-halfx, m_Inputmode2.GetComponent<RectTransform>().localPosition.y, 0);
+        m_Handmode2.GetComponent<RectTransform>().localPosition = new Vector3(-halfx, m_Handmode2.GetComponent<RectTransform>().localPosition.y, 0);
+        m_Videolist2.GetComponent<RectTransform>().localPosition = new Vector3(-halfx, m_Videolist2.GetComponent<RectTransform>().localPosition.y, 0);
 
     }
 	
