@@ -10,10 +10,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of JOBS.md, each from a fresh player with its own PlayerPrefs file, driven through the
+/// What the scripts do, each from a fresh player with its own PlayerPrefs file, driven through the
 /// example's start as the player and the activity drive the scripts.
 /// </summary>
-public class JobTests
+public class ScriptTests
 {
     private readonly StringWriter log = new StringWriter();
 
